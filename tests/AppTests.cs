@@ -58,4 +58,12 @@ public class AppTests
         Assert.Equal("", Run("at 25.2 55.3"));
         Assert.Equal("[dialog] You are in Yas Marina\n[page] Map\n[map] 24.4672409, 54.6079116\n", Run("at 24.47 54.60"));
     }
+
+    [Fact]
+    public void BackGoesOnePageBack()
+    {
+        Assert.Contains("[page] News\n", Run("tap grvNews 0\ntap btnBack"));
+        Assert.Contains("[page] News\n", Run("tap grvNews 0\nback"));
+        Assert.EndsWith("[map] 24.4672409, 54.6079116\n", Run("tap grvNews 1\nat 24.47 54.60\nback"));
+    }
 }

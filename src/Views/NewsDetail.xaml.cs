@@ -16,7 +16,7 @@ namespace rallavik.Views
             HardwareButtons.BackPressed += HardwareButtons_BackPressed;
         }
         /// <summary>
-        /// Registered in the constructor and handled for as long as this page instance exists.
+        /// Registered in the constructor and unregistered when the page is left.
         /// </summary>
         private void HardwareButtons_BackPressed(object sender, BackPressedEventArgs e)
         {
@@ -39,6 +39,12 @@ namespace rallavik.Views
                 wvArticle.Navigate(new Uri(newsDetail.Link, UriKind.Absolute));
             }
             base.OnNavigatedTo(e);
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            HardwareButtons.BackPressed -= HardwareButtons_BackPressed;
+            base.OnNavigatedFrom(e);
         }
 
         private void btnBack_Click(object sender, RoutedEventArgs e)
