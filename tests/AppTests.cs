@@ -50,6 +50,10 @@ public class AppTests
     {
         Assert.EndsWith("[item 0] Stage 1\n[item 1] Stage 2\n[item 2] Stage 3\n", Launch);
         Assert.Equal("[page] NewsDetail\n[web] http://rallavik.example/2\n", Run("tap grvNews 1"));
+        var feed = Environment.GetEnvironmentVariable("RALLAVIK_FEED");
+        Environment.SetEnvironmentVariable("RALLAVIK_FEED", "http://127.0.0.1:1/");
+        Assert.Equal("[page] News\n", Run("tap btnBack"));
+        Environment.SetEnvironmentVariable("RALLAVIK_FEED", feed);
     }
 
     [Fact]

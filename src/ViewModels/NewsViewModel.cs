@@ -49,7 +49,8 @@ namespace rallavik.ViewModels
         public async void Init()
         {
             NetworkManager _networkmanager = new NetworkManager();
-            News = await _networkmanager.GetFeed();
+            try { News = await _networkmanager.GetFeed(); }
+            catch (Exception) { return; }
 
             // Subscribing before the geofence is added means reports for the new geofence reach
             // this handler.
