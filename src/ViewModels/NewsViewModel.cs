@@ -103,14 +103,14 @@ namespace rallavik.ViewModels
         private void CreateGeofence()
         {
             Geofence geofence = null;
-            var spaceNeedlePosition = new BasicGeoposition()
+            var yasMarinaPosition = new BasicGeoposition()
             {
                 Latitude = 24.4672409,
                 Longitude = 54.6079116,
                 Altitude = 0.0
             };
             // The radius is in metres, so this is a 20 km circle around the point.
-            var geocircle = new Geocircle(spaceNeedlePosition, 20000);
+            var geocircle = new Geocircle(yasMarinaPosition, 20000);
             // want to listen for enter geofence, exit geofence, remove geofence so we know when the user has arrived
             MonitoredGeofenceStates mask = 0;
             mask |= MonitoredGeofenceStates.Entered;
